@@ -1,4 +1,4 @@
-// Stand-in of the Unity engine's scene management and UI text: scenes by build index, built by the host's hook.
+// Stand-in of the Unity engine's scene loading, by the host's hook, and UI text.
 using System;
 
 namespace UnityEngine.SceneManagement
@@ -22,10 +22,7 @@ namespace UnityEngine.SceneManagement
             {
                 return;
             }
-            foreach (var root in GameObject.all.FindAll(g => g.transform.parent == null && !g.kept))
-            {
-                root.destroyed = true;
-            }
+            GameObject.all.ForEach(g => g.destroyed |= g.transform.parent == null && !g.kept);
             GameObject.all.RemoveAll(g => g.dead);
             var old = active;
             active = new Scene(pending.Value);
