@@ -115,7 +115,9 @@ public class GameTests
         Assert.Equal((10, "0:3.39"), SceneAndTimer);
         Play(1, P);
         Play(1);
-        Assert.Equal((0, "0:0.0"), SceneAndTimer);
+        Assert.Equal((0, "0:0.00"), SceneAndTimer);
+        Play(5);
+        Assert.Equal((0, "0:0.09"), SceneAndTimer);
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class Timer : MonoBehaviour
         int m = (int)Mathf.Floor(time / 60);
         int s = (int)Mathf.Floor(time - m * 60);
         int c = (int)Mathf.Floor((time - m * 60 - s) * 100);
-        text.text = m.ToString() + ":" + s.ToString() + "." + c.ToString();
+        text.text = m.ToString() + ":" + s.ToString() + "." + c.ToString("00");
         time += Time.deltaTime;
     }
 
