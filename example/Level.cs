@@ -42,11 +42,11 @@ public static class Level
         }
     }
 
-    static Collider2D Box(string name, int layer, float x, float y, float width, float height)
+    static BoxCollider2D Box(string name, int layer, float x, float y, float width, float height)
     {
         var box = new GameObject(name) { layer = layer };
         box.transform.position = new Vector2(x, y);
-        var collider = box.AddComponent<Collider2D>();
+        var collider = box.AddComponent<BoxCollider2D>();
         collider.size = new Vector2(width, height);
         return collider;
     }

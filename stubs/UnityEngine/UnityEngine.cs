@@ -233,11 +233,15 @@ public class Rigidbody2D : Component
     }
 }
 
-public class Collider2D : Component
+public abstract class Collider2D : Component
 {
-    public Vector2 size = new(1, 1);
     public bool isTrigger;
     internal HashSet<Collider2D> triggers = new();
+}
+
+public class BoxCollider2D : Collider2D
+{
+    public Vector2 size = new(1, 1);
 
     internal Vector2 Overlap(Vector2 center, Vector2 size) => new((this.size.x + size.x) / 2 - Math.Abs(center.x - transform.position.x), (this.size.y + size.y) / 2 - Math.Abs(center.y - transform.position.y));
 }
@@ -246,7 +250,7 @@ public static class Physics2D
 {
     public static Vector2 gravity;
 
-    public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask) => Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.Overlap((pointA + pointB) * 0.5f, pointB - pointA) is { x: >= 0, y: >= 0 });
+    public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask) => Object.FindObjectsOfType<BoxCollider2D>().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.Overlap((pointA + pointB) * 0.5f, pointB - pointA) is { x: >= 0, y: >= 0 });
 
     public static Collider2D OverlapPoint(Vector2 point, int layerMask) => OverlapArea(point, point, layerMask);
 
@@ -257,9 +261,9 @@ public static class Physics2D
             body.velocity += (gravity + body.force) * Time.deltaTime;
             body.force = Vector2.zero;
             body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
-            var box = body.GetComponent<Collider2D>();
+            var box = body.GetComponent<BoxCollider2D>();
             var triggers = new HashSet<Collider2D>();
-            foreach (var other in Object.FindObjectsOfType<Collider2D>())
+            foreach (var other in Object.FindObjectsOfType<BoxCollider2D>())
             {
                 Vector2 d = body.transform.position - other.transform.position, overlap = other.Overlap(body.transform.position, box.size);
                 if (other == box || overlap.x <= 0 || overlap.y <= 0)
