@@ -1,4 +1,4 @@
-// The jobs and their rules, played through the example's Level and the stand-in's frame loop.
+// What the game does, played through the example's Level and the stand-in's frame loop.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
